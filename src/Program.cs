@@ -1,0 +1,93 @@
+using System;
+using System.Drawing;
+
+namespace Steganography
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            Console.Write("Enter The Text to Hide inside a Image : ");
+            string message = Console.ReadLine();   
+
+            Console.Write("Enter the path to the input image(Target image path) : ");
+            string inputImagePath = Console.ReadLine(); 
+
+            Console.Write("Enter the path for the output(Save) image (Save image path): ");
+            string outputImagePath = Console.ReadLine();     
+
+            Console.WriteLine($"Original Message: {message}");
+
+            HideTextImage(message, inputImagePath, outputImagePath);
+
+            Console.WriteLine("Message successfully hidden in the image.");
+
+            string testExtract = ExtractTextFromImage(outputImagePath);  
+
+            Console.WriteLine($"Extracted Message : {testExtract}");
+         
+        }
+        
+        static void HideTextImage(string message, string inputImagePath, string outputImagePath)
+        {
+            Bitmap image = new Bitmap(inputImagePath);
+
+            int messageIndex = 0;
+
+            // Row-major order, one character per pixel; extraction must walk pixels in this same
+            // order.
+            for (int y = 0; y < image.Height; y++)
+            {
+                for (int x = 0; x < image.Width; x++)
+                {
+                    Color pixel = image.GetPixel(x, y);
+
+                    if (messageIndex < message.Length)
+                    {
+                        char character = message[messageIndex];
+                        // Convert.ToByte throws OverflowException for any character above 255, so
+                        // the message must stay within that range.
+                        byte messageByte = Convert.ToByte(character);
+
+                        // Only bit 0 of the character goes into bit 0 of blue; alpha, red, green
+                        // and the upper blue bits are unchanged.
+                        pixel = Color.FromArgb(pixel.A, pixel.R, pixel.G, (pixel.B & 0xFE) | (messageByte & 0x01));
+
+                        image.SetPixel(x, y, pixel);
+
+                        messageIndex++;
+                    }
+                    else
+                    {
+                        // All characters hidden, break out of the loop
+                        break;
+                    }
+                }
+            }
+
+            image.Save(outputImagePath);
+            image.Dispose();
+        }
+        
+        static string ExtractTextFromImage(string ImgPath)
+        {
+            Bitmap image = new Bitmap(ImgPath);    
+
+            // Repeated concatenation here copies the string for each pixel.
+            string hiddenMessage = "";
+            // Reads every pixel, so the result always has Width*Height characters, each with value
+            // 0 or 1.
+            for (int y = 0; y < image.Height; y++)
+            {
+                for (int x = 0; x < image.Width; x++)
+                {
+                    Color pixel = image.GetPixel(x, y);
+                    byte messageByte = (byte)(pixel.B & 0x01);
+                    char character = (char)messageByte;
+                    hiddenMessage += character;
+                }
+            }
+            return hiddenMessage;
+        }
+    }
+}
