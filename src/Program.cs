@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 
 namespace Steganography
 {
@@ -33,6 +34,8 @@ namespace Steganography
             Bitmap image = new Bitmap(inputImagePath);
 
             int messageIndex = 0;
+            // A '\0' after the text marks where it ends
+            message += '\0';
 
             // Row-major order, one character per pixel; extraction must walk pixels in this same
             // order.
@@ -49,9 +52,8 @@ namespace Steganography
                         // the message must stay within that range.
                         byte messageByte = Convert.ToByte(character);
 
-                        // Only bit 0 of the character goes into bit 0 of blue; alpha, red, green
-                        // and the upper blue bits are unchanged.
-                        pixel = Color.FromArgb(pixel.A, pixel.R, pixel.G, (pixel.B & 0xFE) | (messageByte & 0x01));
+                        // The character's byte goes into blue; alpha, red and green are unchanged.
+                        pixel = Color.FromArgb(pixel.A, pixel.R, pixel.G, messageByte);
 
                         image.SetPixel(x, y, pixel);
 
@@ -65,7 +67,7 @@ namespace Steganography
                 }
             }
 
-            image.Save(outputImagePath);
+            image.Save(outputImagePath, ImageFormat.Png);
             image.Dispose();
         }
         
@@ -75,15 +77,18 @@ namespace Steganography
 
             // Repeated concatenation here copies the string for each pixel.
             string hiddenMessage = "";
-            // Reads every pixel, so the result always has Width*Height characters, each with value
-            // 0 or 1.
+            // Reads pixels until the '\0' that marks the end of the text.
             for (int y = 0; y < image.Height; y++)
             {
                 for (int x = 0; x < image.Width; x++)
                 {
                     Color pixel = image.GetPixel(x, y);
-                    byte messageByte = (byte)(pixel.B & 0x01);
+                    byte messageByte = pixel.B;
                     char character = (char)messageByte;
+                    if (character == '\0')
+                    {
+                        return hiddenMessage;
+                    }
                     hiddenMessage += character;
                 }
             }
