@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Text;
 
 namespace Steganography
 {
@@ -36,6 +37,8 @@ namespace Steganography
             int messageIndex = 0;
             // A '\0' after the text marks where it ends
             message += '\0';
+            // One character per UTF-8 byte, so any text fits Convert.ToByte
+            message = Encoding.GetEncoding("ISO-8859-1").GetString(Encoding.UTF8.GetBytes(message));
 
             // Row-major order, one character per pixel; extraction must walk pixels in this same
             // order.
@@ -67,6 +70,12 @@ namespace Steganography
                 }
             }
 
+            // A text that doesn't fit would be cut short, so nothing is saved
+            if (messageIndex < message.Length)
+            {
+                throw new ArgumentException("The text is too long for this image.");
+            }
+
             image.Save(outputImagePath, ImageFormat.Png);
             image.Dispose();
         }
@@ -87,11 +96,16 @@ namespace Steganography
                     char character = (char)messageByte;
                     if (character == '\0')
                     {
+                        image.Dispose();
+                        // The characters are the text's UTF-8 bytes
+                        hiddenMessage = Encoding.UTF8.GetString(Encoding.GetEncoding("ISO-8859-1").GetBytes(hiddenMessage));
                         return hiddenMessage;
                     }
                     hiddenMessage += character;
                 }
             }
+            image.Dispose();
+            hiddenMessage = Encoding.UTF8.GetString(Encoding.GetEncoding("ISO-8859-1").GetBytes(hiddenMessage));
             return hiddenMessage;
         }
     }

@@ -9,8 +9,10 @@ namespace Steganography.Tests
 {
     public class ProgramTests
     {
-        [Fact]
-        public void HidesTextAndReadsItBackFromTheSavedImage()
+        [Theory]
+        [InlineData("Hello World")]
+        [InlineData("Привет, мир €")]
+        public void HidesTextAndReadsItBackFromTheSavedImage(string text)
         {
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
@@ -32,7 +34,7 @@ namespace Steganography.Tests
             StringWriter captured = new StringWriter();
             try
             {
-                Console.SetIn(new StringReader("Hello World\n" + input + "\n" + output + "\n"));
+                Console.SetIn(new StringReader(text + "\n" + input + "\n" + output + "\n"));
                 Console.SetOut(captured);
                 MethodInfo main = Type.GetType("Steganography.Program, Steganography")
                     .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
@@ -45,7 +47,7 @@ namespace Steganography.Tests
             }
             Directory.Delete(dir, true);
 
-            Assert.Contains("Extracted Message : Hello World" + Environment.NewLine, captured.ToString());
+            Assert.Contains("Extracted Message : " + text + Environment.NewLine, captured.ToString());
         }
     }
 }
